@@ -1,0 +1,33 @@
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace AlbumMaker.Tests
+{
+	public class StartTests
+	{
+		[Fact]
+		public void Form_opens_with_both_tabs()
+		{
+			using (Form1 form = new Form1(new string[0]))
+			{
+				TabControl tabs = Helper.Get<TabControl>(form, "tabControl2");
+				Assert.Equal("Make Album", tabs.TabPages[0].Text);
+				Assert.Equal("Unpack Album", tabs.TabPages[1].Text);
+			}
+		}
+
+		[Fact]
+		public void Bitrate_is_measured_when_the_header_is_not_matched()
+		{
+			string track = Path.Combine(Helper.Folder("Measured"), "Band - Song.mp3");
+			Helper.Track(track, 20, 0xFA);
+			using (Form1 form = new Form1(new string[0]))
+			using (Helper.CloseDialogs())
+			{
+				Helper.Call(form, "add_file_to_list", new object[] { new[] { track } });
+				Assert.Equal("Album Bitrate set to: 128", Helper.Get<Label>(form, "lblBitrate").Text);
+			}
+		}
+	}
+}
