@@ -980,6 +980,7 @@ namespace AlbumMaker
                 else if (System.IO.Directory.Exists(strArg))
                 {
                     string[] strfArg = System.IO.Directory.GetFiles(strArg);
+                    System.Array.Sort(strfArg);
                     this.add_file_to_list(strfArg);
                     this.Start_Pack();
                     System.Environment.Exit(0);
@@ -1449,6 +1450,7 @@ namespace AlbumMaker
             if (fBox.GotFolder())
             {
                 string[] strList = System.IO.Directory.GetFiles(strCurrentSourceFolder);
+                System.Array.Sort(strList);
                 add_file_to_list(strList);
             }//end of we have a folder else did not press cancel
         }
@@ -1547,14 +1549,14 @@ namespace AlbumMaker
         {
             foreach (string strPath in arrlist)
             {
-                string[] strSplit = strPath.Split(System.Convert.ToChar("\\"));
+                string[] strSplit = strPath.Split(System.IO.Path.DirectorySeparatorChar);
                 string pathPart = strSplit[strSplit.Length - 1].Trim();
 
                 //Files
                 if (System.IO.File.Exists(strPath) == true && strPath.Substring(strPath.Length - 4, 4).ToLower() == strFileType)
                 {
                     //Get Single File
-                    string[] strSplitPath = strPath.Split(System.Convert.ToChar("\\"));
+                    string[] strSplitPath = strPath.Split(System.IO.Path.DirectorySeparatorChar);
                     pathPart = strSplitPath[strSplitPath.Length - 1].Trim();
                     //add to hidden list
                     myFileList.Items.Add(strPath);
@@ -1569,11 +1571,12 @@ namespace AlbumMaker
                 if (System.IO.Directory.Exists(strPath) == true)
                 {
                     string[] fileList = System.IO.Directory.GetFiles(strPath);
+                    System.Array.Sort(fileList);
                     for (int n = 0; n < fileList.Length; n++)
                     {
                         string s = fileList[n];
                         //Get Each File in the Directory
-                        string[] strPathParts = s.Split(System.Convert.ToChar("\\"));
+                        string[] strPathParts = s.Split(System.IO.Path.DirectorySeparatorChar);
                         pathPart = strPathParts[strPathParts.Length - 1].Trim();
 
                         //Files
@@ -1712,10 +1715,10 @@ namespace AlbumMaker
                 strAutoFolder = clean_folder(strAutoFolder);
 
 
-                string[] arrSplit = strAutoFolder.Split(System.Convert.ToChar("\\"));
+                string[] arrSplit = strAutoFolder.Split(System.IO.Path.DirectorySeparatorChar);
                 strAutoAlbum = arrSplit[arrSplit.Length - 1];//last folder of the path
 
-                string[] arrSplitDash = strPath.Split(System.Convert.ToChar("\\"));
+                string[] arrSplitDash = strPath.Split(System.IO.Path.DirectorySeparatorChar);
                 // The artist is the file name up to the first '-'. "Band - Song.mp3" gives "Band".
                 // A leading track number such as "01" is replaced with "Various Artists".
                 strAutoArtist = arrSplitDash[arrSplitDash.Length - 1].Trim(); //last bit of the path
@@ -2250,7 +2253,7 @@ namespace AlbumMaker
         {
             // Appending the backslash keeps "C:\out" from matching "C:\outer\x". Requiring a
             // longer path rejects the folder itself. Case is ignored as Windows paths are.
-            string strBase = System.IO.Path.GetFullPath(strFolder).TrimEnd(System.Convert.ToChar("\\")) + "\\";
+            string strBase = System.IO.Path.GetFullPath(strFolder).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
             string strFull = System.IO.Path.GetFullPath(strFile);
             return strFull.Length > strBase.Length && strFull.StartsWith(strBase, System.StringComparison.OrdinalIgnoreCase);
         }
@@ -2411,7 +2414,7 @@ namespace AlbumMaker
                     // sets another.
                     if (strunAutoFolder == "") strunAutoFolder = strAutoFolder;
 
-                    string[] arrSplit = strFilePath.Split(System.Convert.ToChar("\\"));
+                    string[] arrSplit = strFilePath.Split(System.IO.Path.DirectorySeparatorChar);
                     strunAutoArtist = arrSplit[arrSplit.Length - 1];
                     string[] arrSplitDash = strunAutoArtist.Split(System.Convert.ToChar("-"));//get artist by string splitting on '-'
                     strunAutoArtist = arrSplitDash[0].Trim();

@@ -52,8 +52,8 @@ namespace SELRARIA
 		private string get_folder(string strpath)
 		{
 			string strFile = fd.FileName;
-			// Splits on backslash; the last piece is the prompt or file name to drop.
-			string[] split = strFile.Split(Convert.ToChar(@"\"));
+			// Splits on the directory separator; the last piece is the prompt or file name to drop.
+			string[] split = strFile.Split(System.IO.Path.DirectorySeparatorChar);
 			string filename = split[split.Length - 1];
 			if (filename.Length != fd.FileName.Length)
 			{

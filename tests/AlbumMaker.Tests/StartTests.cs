@@ -9,7 +9,7 @@ namespace AlbumMaker.Tests
 		[Fact]
 		public void Form_opens_with_both_tabs()
 		{
-			using (Form1 form = new Form1(new string[0]))
+			using (Form1 form = Helper.Open())
 			{
 				TabControl tabs = Helper.Get<TabControl>(form, "tabControl2");
 				Assert.Equal("Make Album", tabs.TabPages[0].Text);
@@ -22,10 +22,9 @@ namespace AlbumMaker.Tests
 		{
 			string track = Path.Combine(Helper.Folder("Measured"), "Band - Song.mp3");
 			Helper.Track(track, 20, 0xFA);
-			using (Form1 form = new Form1(new string[0]))
-			using (Helper.CloseDialogs())
+			using (Form1 form = Helper.Open())
 			{
-				Helper.Call(form, "add_file_to_list", new object[] { new[] { track } });
+				Helper.Call(form, "lstSources_DragDrop", form, Helper.Drop(track));
 				Assert.Equal("Album Bitrate set to: 128", Helper.Get<Label>(form, "lblBitrate").Text);
 			}
 		}
