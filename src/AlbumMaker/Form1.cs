@@ -28,7 +28,7 @@ namespace AlbumMaker
         /// data file.
         /// </summary>
         public string[] strbitrates = "96,112,128,160,192,224,256,320".Split(Convert.ToChar(","));
-        private string[] strReadbitrates = "112,128,144,160,176,192,204,224".Split(Convert.ToChar(",")); 
+        private string[] strReadbitrates = "112,128,144,160,176,192,208,224".Split(Convert.ToChar(",")); 
         
         /// <summary>
         /// Changed by update_Auto and read_Album. check_dependencies expects the bare prefix.
@@ -1410,6 +1410,21 @@ namespace AlbumMaker
         }
         private void check_DiskSpace()
         {
+            // Warns when the drive that holds the output has less free space than the tracks
+            // take. The pack goes on either way.
+            try
+            {
+                double dNeeded = 0;
+                for (int i = 0; i < myFileList.Items.Count; i++)
+                    dNeeded += new System.IO.FileInfo(System.Convert.ToString(myFileList.Items[i])).Length;
+
+                System.IO.DriveInfo infoDrive = new System.IO.DriveInfo(System.IO.Path.GetFullPath(strwritePath));
+                if (infoDrive.AvailableFreeSpace < dNeeded)
+                    System.Windows.Forms.MessageBox.Show(this, "there may not be enough disk space for the album:\n" + strwritePath, "Disk Space", MessageBoxButtons.OK, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
+            }
+            catch (System.Exception)
+            {//no drive to measure, such as for an illegal path
+            }
         }
 
 
@@ -1844,7 +1859,7 @@ namespace AlbumMaker
 
             SELRARIA.FolderBrowser fBox = new SELRARIA.FolderBrowser(strunCurrentDestination);
             strunAutoFolder = fBox.GetFolder();
-            strunCurrentDestination = strAutoFolder;
+            strunCurrentDestination = strunAutoFolder;
 
             if (fBox.GotFolder())
             {

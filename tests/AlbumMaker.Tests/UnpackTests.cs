@@ -13,15 +13,16 @@ namespace AlbumMaker.Tests
 		}
 
 		[Fact]
-		public void Packed_album_unpacks_byte_for_byte()
+		public void Packed_album_of_256_kbps_unpacks_byte_for_byte()
 		{
 			string folder = Helper.Folder("Live");
-			byte[] first = Helper.Track(Path.Combine(folder, "Band - a.mp3"), 200);
-			byte[] second = Helper.Track(Path.Combine(folder, "Band - b.mp3"), 3);
+			byte[] first = Helper.Track(Path.Combine(folder, "Band - a.mp3"), 100, 0xFB, 0xD0, 835);
+			byte[] second = Helper.Track(Path.Combine(folder, "Band - b.mp3"), 3, 0xFB, 0xD0, 835);
 			string album = Path.Combine(folder, "(audio) Band - Live_TaltaLor.mp3");
 			using (Form1 form = Helper.Open())
 			{
 				Helper.Call(form, "lstSources_DragDrop", form, Helper.Drop(folder));
+				Assert.Equal("Album Bitrate set to: 256", Helper.Get<Label>(form, "lblBitrate").Text);
 				Helper.Call(form, "btnPack_Click", form, null);
 
 				Helper.Call(form, "txtunSource_DragDrop", form, Helper.Drop(album));
