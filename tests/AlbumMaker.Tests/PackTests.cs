@@ -113,5 +113,73 @@ namespace AlbumMaker.Tests
 				Assert.Equal(new[] { Path.Combine(folder, "Band - b.mp3") }, Helper.Get<ListBox>(form, "myFileList").Items.Cast<string>());
 			}
 		}
+
+		[Fact]
+		public void Manual_name_takes_the_output_path()
+		{
+			string folder = Helper.Folder("Live");
+			Helper.Track(Path.Combine(folder, "Band - a.mp3"), 2);
+			string output = Path.Combine(Helper.Folder("Out"), "mine.mp3");
+			using (Form1 form = Helper.Open())
+			{
+				Helper.Call(form, "lstSources_DragDrop", form, Helper.Drop(folder));
+				Helper.Get<CheckBox>(form, "chkMan").Checked = true;
+				Helper.Call(form, "chkMan_Click", form, null);
+				Assert.True(Helper.Get<Button>(form, "btnDest").Enabled);
+				Assert.False(Helper.Get<Button>(form, "btnSetFolder").Enabled);
+
+				Helper.Get<TextBox>(form, "txtDest").Text = output;
+				Helper.Call(form, "btnPack_Click", form, null);
+			}
+			Assert.True(File.Exists(output));
+			Assert.False(File.Exists(Path.Combine(folder, "(audio) Band - Live_TaltaLor.mp3")));
+		}
+
+		[Fact]
+		public void Abort_click_deletes_the_partial_album()
+		{
+			string folder = Helper.Folder("Live");
+			Helper.Track(Path.Combine(folder, "Band - a.mp3"), 400);
+			Helper.Track(Path.Combine(folder, "Band - b.mp3"), 400);
+			using (Form1 form = Helper.Open())
+			{
+				Helper.Call(form, "lstSources_DragDrop", form, Helper.Drop(folder));
+				Button btnPack = Helper.Get<Button>(form, "btnPack");
+				// A click on "Abort Copy" while the first track is copied.
+				Helper.Get<ListBox>(form, "lstSources").SelectedIndexChanged += delegate
+				{
+					if (btnPack.Text == "Abort Copy")
+						Helper.Call(form, "btnPack_Click", form, null);
+				};
+				Helper.Call(form, "btnPack_Click", form, null);
+				Assert.Equal("Go", btnPack.Text);
+			}
+			Assert.False(File.Exists(Path.Combine(folder, "(audio) Band - Live_TaltaLor.mp3")));
+		}
+
+		[Fact]
+		public void Clear_empties_the_list_and_keeps_a_fixed_folder()
+		{
+			string folder = Helper.Folder("Live");
+			Helper.Track(Path.Combine(folder, "Band - a.mp3"), 2);
+			using (Form1 form = Helper.Open())
+			{
+				Helper.Call(form, "lstSources_DragDrop", form, Helper.Drop(folder));
+				Helper.Get<CheckBox>(form, "chkFixDestFolder").Checked = true;
+				Helper.Call(form, "chkFixDestFolder_Click", form, null);
+
+				Helper.Call(form, "btnClear_Click", form, null);
+
+				Assert.Empty(Helper.Get<ListBox>(form, "lstSources").Items);
+				Assert.Empty(Helper.Get<ListBox>(form, "myFileList").Items);
+				Assert.Equal("", Helper.Get<TextBox>(form, "txtAutoArtist").Text);
+				Assert.Equal(folder, Helper.Get<TextBox>(form, "txtAutoFolder").Text);
+
+				string next = Path.Combine(Helper.Folder("Other"), "Group - x.mp3");
+				Helper.Track(next, 2);
+				Helper.Call(form, "lstSources_DragDrop", form, Helper.Drop(next));
+				Assert.Equal(folder + "\\(audio) Group - Other_TaltaLor.mp3", Helper.Get<TextBox>(form, "txtAutoOut").Text);
+			}
+		}
 	}
 }

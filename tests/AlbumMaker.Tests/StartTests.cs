@@ -28,5 +28,31 @@ namespace AlbumMaker.Tests
 				Assert.Equal("Album Bitrate set to: 128", Helper.Get<Label>(form, "lblBitrate").Text);
 			}
 		}
+
+		[Fact]
+		public void Bitrate_is_asked_when_it_can_be_neither_read_nor_measured()
+		{
+			string track = Path.Combine(Helper.Folder("Silent"), "Band - Song.mp3");
+			File.WriteAllBytes(track, new byte[5000]);
+			using (Form1 form = Helper.Open())
+			using (Timer answer = new Timer())
+			{
+				// The user picks 160 in the InputBitrate dialog and clicks OK.
+				answer.Interval = 500;
+				answer.Tick += delegate
+				{
+					foreach (Form open in Application.OpenForms)
+						if (open is InputBitrate)
+						{
+							Helper.Get<ComboBox>(open, "cboBitrates").SelectedIndex = 3;
+							Helper.Call(open, "btnOK_Click", open, null);
+							break;
+						}
+				};
+				answer.Start();
+				Helper.Call(form, "lstSources_DragDrop", form, Helper.Drop(track));
+				Assert.Equal("Album Bitrate set to: 160", Helper.Get<Label>(form, "lblBitrate").Text);
+			}
+		}
 	}
 }

@@ -116,5 +116,27 @@ namespace AlbumMaker.Tests
 				Assert.Equal(new[] { "a.mp3" }, Listed(form));
 			}
 		}
+
+		[Fact]
+		public void Abort_click_removes_the_partial_track()
+		{
+			string folder = Helper.Folder("Albums");
+			string album = Path.Combine(folder, "Band - Live.mp3");
+			Helper.Album(album, new[] { "a.mp3", "b.mp3" }, Helper.Track(Path.Combine(folder, "source1"), 400), Helper.Track(Path.Combine(folder, "source2"), 400));
+			using (Form1 form = Helper.Open())
+			{
+				Helper.Call(form, "lstunSource_DragDrop", form, Helper.Drop(album));
+				Button btnunPack = Helper.Get<Button>(form, "btnunPack");
+				// A click on "Abort Copy" while the first track is written.
+				Helper.Get<ListBox>(form, "lstunSource").SelectedIndexChanged += delegate
+				{
+					if (btnunPack.Text == "Abort Copy")
+						Helper.Call(form, "btnunPack_Click", form, null);
+				};
+				Helper.Call(form, "btnunPack_Click", form, null);
+				Assert.Equal("Go", btnunPack.Text);
+			}
+			Assert.Empty(Directory.GetFiles(Path.Combine(folder, "Live")));
+		}
 	}
 }
