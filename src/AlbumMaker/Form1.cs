@@ -2266,7 +2266,7 @@ namespace AlbumMaker
 
         private bool is_inside_folder(string strFolder, string strFile)
         {
-            // Appending the backslash keeps "C:\out" from matching "C:\outer\x". Requiring a
+            // Appending the separator keeps "C:\out" from matching "C:\outer\x". Requiring a
             // longer path rejects the folder itself. Case is ignored as Windows paths are.
             string strBase = System.IO.Path.GetFullPath(strFolder).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
             string strFull = System.IO.Path.GetFullPath(strFile);
