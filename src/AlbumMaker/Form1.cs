@@ -31,7 +31,7 @@ namespace AlbumMaker
         private string[] strReadbitrates = "112,128,144,160,176,192,208,224".Split(Convert.ToChar(",")); 
         
         /// <summary>
-        /// Changed by update_Auto and read_Album. check_dependencies expects the bare prefix.
+        /// Changed by update_Auto. check_dependencies expects the bare prefix.
         /// </summary>
         private string strBlank_File = strBlank_prefix;
 
@@ -1092,7 +1092,7 @@ namespace AlbumMaker
             // total size of all tags and text...
 
            int iTotalSize = 
-                    24 +
+                    22 +
                     (strAutoAlbum.Length * 2) +
                     (11 + strAutoArtist.Length) +
                     (iFileCount + strURL.Length); // TIT2
@@ -2004,7 +2004,8 @@ namespace AlbumMaker
                 else
                 {
                     iReadBitrate = -1;
-                    strBlank_File = strBlank_prefix;
+                    // A local name, so the blank file update_Auto chose for packing stays.
+                    string strBlank_File = strBlank_prefix;
                     // Matches the last four bytes of the marker file_Join writes (0, 255, 0, 255)
                     // followed by 255, 251, which the reader expects as the first two bytes of the
                     // blank data.
@@ -2159,6 +2160,8 @@ namespace AlbumMaker
                     catch (System.Exception)
                     {
                         System.Windows.Forms.MessageBox.Show(null, "Unable to create path:\n" + undest_root_Path + "\nplease enter a legal path that is not read-only and try again", "Path Error", MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1);
+                        fsRead.Close();
+                        brRead.Close();
                         this.enable_controls();
                         this.btnunPack.Text = this.strGo;
                         return strPath;
@@ -2183,7 +2186,7 @@ namespace AlbumMaker
                         }
                         continue;
                     }
-                    System.IO.FileStream fsWriteFile = new System.IO.FileStream(undest_File_Path, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+                    System.IO.FileStream fsWriteFile = new System.IO.FileStream(undest_File_Path, System.IO.FileMode.Create, System.IO.FileAccess.Write);
                     System.IO.BinaryWriter bwWriteFile = new System.IO.BinaryWriter(fsWriteFile);
                     int iChunk = iByteChunk;
                     int iPackReadCount = 0;
@@ -2247,7 +2250,6 @@ namespace AlbumMaker
                     System.IO.File.Delete(unsource_File_Path);
                     this.txtunSource.Text = null;
                     lstunSource.Items.Clear();
-                    myFileList.Items.Clear();
                     strunreadPath = null;
 
                 }
@@ -2364,14 +2366,16 @@ namespace AlbumMaker
                 fBox.InitialDirectory = strCurrentDestination;
             fBox.ShowDialog();
 
-            // A cancelled dialog gives "". get_Preview then does nothing, since File.Exists("") is
-            // false.
+            // A cancelled dialog gives "", leaving strunreadPath null, which unPack_Check treats
+            // as no album. get_Preview then does nothing, since File.Exists("") is false.
             strunreadPath = fBox.FileName;
             if (strunreadPath != "")
             {
                 System.IO.FileInfo infoLen = new System.IO.FileInfo(strunreadPath);
                 strCurrentDestination = infoLen.DirectoryName;
             }
+            else
+                strunreadPath = null;
             txtunSource.Text = strunreadPath;
             return true;
 
@@ -2529,7 +2533,6 @@ namespace AlbumMaker
             this.txtunAutoOut.Text = null;
             this.txtunSource.Text = null;
             lstunSource.Items.Clear();
-            myFileList.Items.Clear();
             
         }
 

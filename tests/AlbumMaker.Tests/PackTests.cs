@@ -168,6 +168,10 @@ namespace AlbumMaker.Tests
 				Helper.Get<CheckBox>(form, "chkFixDestFolder").Checked = true;
 				Helper.Call(form, "chkFixDestFolder_Click", form, null);
 
+				// Clear on the Unpack Album tab leaves the tracks to pack.
+				Helper.Call(form, "btnunClear_Click", form, null);
+				Assert.Single(Helper.Get<ListBox>(form, "myFileList").Items);
+
 				Helper.Call(form, "btnClear_Click", form, null);
 
 				Assert.Empty(Helper.Get<ListBox>(form, "lstSources").Items);

@@ -31,6 +31,8 @@ namespace AlbumMaker.Tests
 				Assert.Equal("Live", Helper.Get<TextBox>(form, "txtunAutoAlbum").Text);
 				Assert.Equal(folder + "\\Live", Helper.Get<TextBox>(form, "txtunAutoOut").Text);
 
+				// Packing again after the preview still finds the album's blank data.
+				Helper.Call(form, "btnPack_Click", form, null);
 				Helper.Call(form, "btnunPack_Click", form, null);
 			}
 			Assert.Equal(first, File.ReadAllBytes(Path.Combine(folder, "Live", "Band - a.mp3")));
@@ -57,6 +59,9 @@ namespace AlbumMaker.Tests
 			byte[] inside = Helper.Track(Path.Combine(folder, "source2"), 4);
 			string album = Path.Combine(folder, "Band - Live.mp3");
 			Helper.Album(album, new[] { "../x.mp3", "b.mp3" }, outside, inside);
+			// A longer file of the same name is replaced, not overwritten in part.
+			Directory.CreateDirectory(Path.Combine(folder, "Live"));
+			File.WriteAllBytes(Path.Combine(folder, "Live", "b.mp3"), new byte[5000]);
 			using (Form1 form = Helper.Open())
 			{
 				Helper.Call(form, "lstunSource_DragDrop", form, Helper.Drop(album));
@@ -114,6 +119,18 @@ namespace AlbumMaker.Tests
 			{
 				Assert.Equal("Unpack Album", Helper.Get<TabControl>(form, "tabControl2").SelectedTab.Text);
 				Assert.Equal(new[] { "a.mp3" }, Listed(form));
+			}
+		}
+
+		[Fact]
+		public void Cancelled_open_leaves_nothing_to_unpack()
+		{
+			using (Form1 form = Helper.Open())
+			{
+				// Helper.Open's timer closes the Open Album dialog unanswered, as Cancel does.
+				Helper.Call(form, "btnunSource_Click", form, null);
+				Helper.Call(form, "btnunPack_Click", form, null);
+				Assert.Equal("Go", Helper.Get<Button>(form, "btnunPack").Text);
 			}
 		}
 
