@@ -25,6 +25,8 @@ namespace SELRARIA
 		public string GetFolder()
 		{
 			string strPrompt = "Click 'Open' to select this folder";
+			// Each call starts unchosen, so a cancel after an earlier choice reports no folder.
+			bGotFolder = false;
 			fd = new OpenFileDialog();
 			fd.InitialDirectory = _strInitial;
 			fd.Title = "Choose Folder";
@@ -41,6 +43,7 @@ namespace SELRARIA
 				fd.FileName = _strInitial; // no new string found
 	
 			strLastFolder = fd.FileName;
+			fd.Dispose();
 			return strLastFolder;
 		}
 
