@@ -1214,7 +1214,9 @@ namespace AlbumMaker
                 }
                  
                 System.IO.FileInfo infoLen = new System.IO.FileInfo(strPath);
-                dFileSize[i] = (System.Convert.ToDouble(infoLen.Length)) / 10000F;
+                // A track moved since it was listed counts as empty here; opening it below fails
+                // and aborts the pack.
+                dFileSize[i] = (System.Convert.ToDouble(infoLen.Exists ? infoLen.Length : 0)) / 10000F;
                 if (i != 0)
                 {
                     dOffset += dFileSize[i - 1];
@@ -1253,7 +1255,22 @@ namespace AlbumMaker
                 // Highlights the track being copied. SelectedIndexChanged fires, but btnPack.Text
                 // is then "Abort Copy", so update_Auto is skipped.
                 lstSources.SelectedIndex = i;
-                System.IO.FileStream fsRead = new System.IO.FileStream(source_File, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                System.IO.FileStream fsRead;
+                // A track moved or locked since it was listed aborts the pack, and the partial
+                // album is deleted as an abort click does.
+                try
+                {
+                    fsRead = new System.IO.FileStream(source_File, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+                }
+                //source read error
+                catch (System.Exception)
+                {
+                    System.Windows.Forms.MessageBox.Show(this, "Unable to read:\n" + source_File, "File Read Error", MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1);
+                    bAbort = true;
+                    fsWrite.Close();
+                    System.IO.File.Delete(dest_File);
+                    break;
+                }
                 System.IO.BinaryReader brRead = new System.IO.BinaryReader(fsRead);
 
                 // The source length goes through ToInt32 below, so each track must stay under
