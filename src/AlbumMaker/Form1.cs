@@ -1001,7 +1001,6 @@ namespace AlbumMaker
                 chrTagBuffer[i] = System.Convert.ToChar(strTag.Substring(i, 1));
             
             System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
-            int usageCount = encoding.GetByteCount(strTag);
             
             byteTagBuffer = new byte[11];
 
@@ -1063,13 +1062,12 @@ namespace AlbumMaker
             //write file from many chunks into one big file
             //dest_File = full path to file
             //iByteChunk = number of bytes to write at a time
-            string writePath = dest_File;
             int iBuffer = iByteChunk;
             int iSize;
             int iPackReadCount;
 
             //create file stream
-            System.IO.FileStream fsWrite = new System.IO.FileStream(writePath, System.IO.FileMode.Create, System.IO.FileAccess.Write);
+            System.IO.FileStream fsWrite = new System.IO.FileStream(dest_File, System.IO.FileMode.Create, System.IO.FileAccess.Write);
             System.IO.BinaryWriter bwWrite = new System.IO.BinaryWriter(fsWrite);
 
             //intial chunk to include id3 tag
@@ -1187,7 +1185,7 @@ namespace AlbumMaker
             string strFileCount = myFileList.Items.Count.ToString();
             for (int iN = 0; iN < strFileCount.Length; iN++)
             {
-                char chrTemp = System.Convert.ToChar(myFileList.Items.Count.ToString().Substring(iN, 1));
+                char chrTemp = System.Convert.ToChar(strFileCount.Substring(iN, 1));
                 byteFileBuffer[iN] = System.Convert.ToByte(chrTemp);
             }
 
@@ -1798,11 +1796,9 @@ namespace AlbumMaker
 
         private double get_bitrate(string strPath)
         {
-            string strNewPath = strPath;
-
             // The header byte is tried first. The file is measured through DirectShow only when
             // that gives no match.
-            int iReadBitRate = this.read_header_bitrate(strNewPath);
+            int iReadBitRate = this.read_header_bitrate(strPath);
             if (iReadBitRate != -1)
             {//we got tag
                 // read_header_bitrate returns an index into strReadbitrates, used here as the same
@@ -1813,14 +1809,14 @@ namespace AlbumMaker
             }
 
 
-            System.IO.FileInfo infoLen = new System.IO.FileInfo(strNewPath);
+            System.IO.FileInfo infoLen = new System.IO.FileInfo(strPath);
             double dFP = infoLen.Length;
 
             double iBitRate;
             try
             {
                 QuartzTypeLib.FilgraphManagerClass objFG = new QuartzTypeLib.FilgraphManagerClass();
-                objFG.RenderFile(strNewPath);
+                objFG.RenderFile(strPath);
                 QuartzTypeLib.IMediaPosition IMPos = (QuartzTypeLib.IMediaPosition)objFG;
                 double duration = IMPos.Duration;
                 // kbps = bytes × 8 / (1000 × seconds). 4,800,000 bytes over 300 s gives 4,800,000
@@ -1860,8 +1856,6 @@ namespace AlbumMaker
         {
             // Removes one trailing backslash, so "C:\" becomes "C:" and the callers' + "\\" gives
             // "C:\" again. An empty string makes Substring throw ArgumentOutOfRangeException.
-            strFolder = strFolder;
-
             //strip off trailing \ 
             if (strFolder.Substring(strFolder.Length - 1, 1) == "\\")
                 strFolder = strFolder.Substring(0, strFolder.Length - 1); //strip off the trailing \ bit
@@ -1943,16 +1937,13 @@ namespace AlbumMaker
             // value minus one bytes.
             iSkipBytesHead = this.iID3Headtag - 1;
 
-            string unsource_File_Path = unsource_File;
             string undest_File_Path;
-            string undest_root_Path = undest_root;
 
             string strFileCount = "";
 
             //create file stream
-            System.IO.FileStream fsRead = new System.IO.FileStream(unsource_File_Path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+            System.IO.FileStream fsRead = new System.IO.FileStream(unsource_File, System.IO.FileMode.Open, System.IO.FileAccess.Read);
             System.IO.BinaryReader brRead = new System.IO.BinaryReader(fsRead);
-            string strAuto;
 
 
             //Quick and dirty way of checking for album structure just skip all bytes and start reading at the first file chunk
@@ -2034,7 +2025,6 @@ namespace AlbumMaker
                         byte4 = byte5;
                         byte5 = byte6;
                         byte6 = brRead.ReadByte();
-                        strAuto = byte1 + " " + byte2 + " " + byte3 + " " + byte4 + " " + byte5 + " " + byte6;
 
                         dTest = dTest + 1;
                         if (dTest == ID3Size || dTest == dLength - 10)//or end of file
@@ -2171,12 +2161,12 @@ namespace AlbumMaker
                     int iReadCount = iDouble;
                     try
                     {
-                        if (!System.IO.Directory.Exists(undest_root_Path))
-                            System.IO.Directory.CreateDirectory(undest_root_Path);
+                        if (!System.IO.Directory.Exists(undest_root))
+                            System.IO.Directory.CreateDirectory(undest_root);
                     }
                     catch (System.Exception)
                     {
-                        System.Windows.Forms.MessageBox.Show(null, "Unable to create path:\n" + undest_root_Path + "\nplease enter a legal path that is not read-only and try again", "Path Error", MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1);
+                        System.Windows.Forms.MessageBox.Show(null, "Unable to create path:\n" + undest_root + "\nplease enter a legal path that is not read-only and try again", "Path Error", MessageBoxButtons.OK, MessageBoxIcon.Stop, MessageBoxDefaultButton.Button1);
                         fsRead.Close();
                         brRead.Close();
                         this.enable_controls();
@@ -2185,10 +2175,10 @@ namespace AlbumMaker
                     }
 
                     //create the file
-                    undest_File_Path = undest_root_Path + "\\" + strPath[i];
+                    undest_File_Path = undest_root + "\\" + strPath[i];
                     // Track names come from the album file. A name that resolves outside
-                    // undest_root_Path, such as one with ".." or a rooted path, is not written.
-                    if (!is_inside_folder(undest_root_Path, undest_File_Path))
+                    // undest_root, such as one with ".." or a rooted path, is not written.
+                    if (!is_inside_folder(undest_root, undest_File_Path))
                     {
                         //name points outside the destination folder, step over its data
                         int iSkip = iDouble;
@@ -2264,7 +2254,7 @@ namespace AlbumMaker
             {
                 try
                 {
-                    System.IO.File.Delete(unsource_File_Path);
+                    System.IO.File.Delete(unsource_File);
                     this.txtunSource.Text = null;
                     lstunSource.Items.Clear();
                     strunreadPath = null;
@@ -2272,7 +2262,7 @@ namespace AlbumMaker
                 }
                 catch (System.Exception)
                 {
-                    System.Windows.Forms.MessageBox.Show(this, "Unable to delete:\n" + unsource_File_Path, "File Delete Error");
+                    System.Windows.Forms.MessageBox.Show(this, "Unable to delete:\n" + unsource_File, "File Delete Error");
                 }
                 this.bAbort = true;
                 
@@ -2299,8 +2289,7 @@ namespace AlbumMaker
         private int read_header_bitrate(string source_File)
         {
             //create file stream
-            string source_File_Path = source_File;
-            System.IO.FileStream fsRead = new System.IO.FileStream(source_File_Path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
+            System.IO.FileStream fsRead = new System.IO.FileStream(source_File, System.IO.FileMode.Open, System.IO.FileAccess.Read);
             System.IO.BinaryReader brRead = new System.IO.BinaryReader(fsRead);
 
             int iSkipBytesHead;
