@@ -967,7 +967,7 @@ namespace AlbumMaker
             }
             else
             {
-                string strArg = args[0].ToString();
+                string strArg = args[0];
 
 
                 if (System.IO.File.Exists(strArg))
@@ -1719,7 +1719,7 @@ namespace AlbumMaker
                         if (dCurrentBitrate < Convert.ToDouble(strbitrates[i]) * 1.05)
                         {
                             strBlank_File += i.ToString();//datafile with the bitrate index added
-                            this.lblBitrate.Text = strBitrateLable + " " + strbitrates[i].ToString();
+                            this.lblBitrate.Text = strBitrateLable + " " + strbitrates[i];
                             iCurrentBitrate = i;
                             break;
                         }
@@ -1733,7 +1733,7 @@ namespace AlbumMaker
                     fBitrate.ShowDialog();
                     //get user input
                     strBlank_File += InputBitrate.iBitrate.ToString();//datafile with the bitrate index added
-                    this.lblBitrate.Text = strBitrateLable + " " + strbitrates[InputBitrate.iBitrate].ToString();
+                    this.lblBitrate.Text = strBitrateLable + " " + strbitrates[InputBitrate.iBitrate];
                 }
                 
 
@@ -2126,11 +2126,11 @@ namespace AlbumMaker
                 try
                 {
                     dFileSize[i] = System.Convert.ToDouble(strSplit[0]);
-                    string strBitRate = strSplit[4].ToString();
+                    string strBitRate = strSplit[4];
                     // The parsed offsets are not used to seek. Each track is taken from where the
                     // previous one ended, so the tracks must lie back to back in index order.
                     dtheOffset[i] = System.Convert.ToDouble(strBitRate);
-                    string strMP3Name = strSplit[8].ToString();
+                    string strMP3Name = strSplit[8];
                     strMP3Name = strMP3Name.Trim();
                     strPath[i] = strMP3Name;
                     byteFileBuffer = null;
@@ -2757,7 +2757,7 @@ namespace AlbumMaker
         private void lstunSource_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
         {
             string[] strList = (string[])e.Data.GetData(System.Windows.Forms.DataFormats.FileDrop);
-            strunreadPath = strList[0].ToString();
+            strunreadPath = strList[0];
             txtunSource.Text = strunreadPath;
 
         }
