@@ -1583,7 +1583,7 @@ namespace AlbumMaker
                 string pathPart = strSplit[strSplit.Length - 1].Trim();
 
                 //Files
-                if (System.IO.File.Exists(strPath) == true && strPath.Substring(strPath.Length - 4, 4).ToLower() == strFileType)
+                if (System.IO.File.Exists(strPath) == true && strPath.Substring(strPath.Length - strFileType.Length, strFileType.Length).ToLower() == strFileType)
                 {
                     //Get Single File
                     string[] strSplitPath = strPath.Split(System.IO.Path.DirectorySeparatorChar);
@@ -1610,7 +1610,7 @@ namespace AlbumMaker
                         pathPart = strPathParts[strPathParts.Length - 1].Trim();
 
                         //Files
-                        if (System.IO.File.Exists(s) == true && s.Substring(fileList[n].Length - 4, 4).ToLower() == strFileType)
+                        if (System.IO.File.Exists(s) == true && s.Substring(s.Length - strFileType.Length, strFileType.Length).ToLower() == strFileType)
                         {
                             //add to hidden list
                             myFileList.Items.Add(s);
@@ -2398,7 +2398,7 @@ namespace AlbumMaker
             string[] strList = (string[])e.Data.GetData(System.Windows.Forms.DataFormats.FileDrop);
             string strDrop = strList[0];
             // This extension test is case-sensitive, unlike the one in add_file_to_list.
-            if (System.IO.File.Exists(strDrop) == true && strDrop.Substring(strDrop.Length - 4, 4) == strFileType)
+            if (System.IO.File.Exists(strDrop) == true && strDrop.Substring(strDrop.Length - strFileType.Length, strFileType.Length) == strFileType)
             {
                 strunreadPath = strDrop;
                 txtunSource.Text = strunreadPath;
@@ -2420,7 +2420,7 @@ namespace AlbumMaker
         private void get_Preview()
         {
             string strFilePath = strunreadPath;
-            if (System.IO.File.Exists(strFilePath) == true && strFilePath.Substring(strFilePath.Length - 4, 4) == strFileType)
+            if (System.IO.File.Exists(strFilePath) == true && strFilePath.Substring(strFilePath.Length - strFileType.Length, strFileType.Length) == strFileType)
             {
                 lstunSource.Items.Clear();
                 // Preview mode reads only the index and writes no tracks. read_Album still
@@ -2452,9 +2452,9 @@ namespace AlbumMaker
                     {
                         strunAutoAlbum = arrSplitDash[1].Trim();//get rid of the artist to leave the album
                         //get rid of the file type...
-                        string strElement = strunAutoAlbum.Substring(strunAutoAlbum.Length - 4, 4);
+                        string strElement = strunAutoAlbum.Substring(strunAutoAlbum.Length - strFileType.Length, strFileType.Length);
                         if (strElement.ToLower() == strFileType)
-                            strunAutoAlbum = strunAutoAlbum.Substring(0, strunAutoAlbum.Length - 4).Trim();
+                            strunAutoAlbum = strunAutoAlbum.Substring(0, strunAutoAlbum.Length - strFileType.Length).Trim();
                         //automatically remove _ALBW
                         if (strunAutoAlbum.Length > strSuffix2.Length)
                         {
