@@ -50,7 +50,7 @@ namespace AlbumMaker
         /// <summary>
         /// Set by one offset filter to select the older marker scan in read_Album.
         /// </summary>
-        private int iBlank = 00;
+        private int iBlank = 0;
 
 
         private const int iHeadFile = 1121;
@@ -1812,7 +1812,7 @@ namespace AlbumMaker
             System.IO.FileInfo infoLen = new System.IO.FileInfo(strPath);
             double dFP = infoLen.Length;
 
-            double iBitRate;
+            double dBitRate;
             try
             {
                 QuartzTypeLib.FilgraphManagerClass objFG = new QuartzTypeLib.FilgraphManagerClass();
@@ -1821,11 +1821,11 @@ namespace AlbumMaker
                 double duration = IMPos.Duration;
                 // kbps = bytes × 8 / (1000 × seconds). 4,800,000 bytes over 300 s gives 4,800,000
                 // / 300,000 × 8 = 128.
-                iBitRate = ((dFP/(dByteLimit * duration)) *8);
+                dBitRate = ((dFP/(dByteLimit * duration)) *8);
                 IMPos = null;
                 objFG = null;
 
-                return iBitRate;
+                return dBitRate;
             }
             catch(System.Exception)
             {
@@ -2126,16 +2126,16 @@ namespace AlbumMaker
                 try
                 {
                     dFileSize[i] = System.Convert.ToDouble(strSplit[0]);
-                    string strBitRate = strSplit[4];
+                    string strOffset = strSplit[4];
                     // The parsed offsets are not used to seek. Each track is taken from where the
                     // previous one ended, so the tracks must lie back to back in index order.
-                    dtheOffset[i] = System.Convert.ToDouble(strBitRate);
+                    dtheOffset[i] = System.Convert.ToDouble(strOffset);
                     string strMP3Name = strSplit[8];
                     strMP3Name = strMP3Name.Trim();
                     strPath[i] = strMP3Name;
                     byteFileBuffer = null;
                     //clean up
-                    strBitRate = null;
+                    strOffset = null;
                     strMP3Name = null;
                 }
                 catch (System.FormatException)
@@ -2157,8 +2157,8 @@ namespace AlbumMaker
 
                     // Size × 10000 turns the value back into bytes. Convert.ToInt32 rounds to
                     // nearest, so 412.3457 gives 4,123,457.
-                    int iDouble = Convert.ToInt32(dFileSize[i] * 10000);
-                    int iReadCount = iDouble;
+                    int iFileSize = Convert.ToInt32(dFileSize[i] * 10000);
+                    int iReadCount = iFileSize;
                     try
                     {
                         if (!System.IO.Directory.Exists(undest_root))
@@ -2181,7 +2181,7 @@ namespace AlbumMaker
                     if (!is_inside_folder(undest_root, undest_File_Path))
                     {
                         //name points outside the destination folder, step over its data
-                        int iSkip = iDouble;
+                        int iSkip = iFileSize;
                         // The bytes of a skipped track are still read, so the next track starts at
                         // its own data. ReadBytes returning nothing means end of file and stops
                         // the skip.
@@ -2221,8 +2221,8 @@ namespace AlbumMaker
                         {
                             bwWriteFile.Write(byteFileBuffer);
                             iPackReadCount = iPackReadCount + iChunk;
-                            iReadCount = iDouble - iPackReadCount;
-                            double dTemp = Convert.ToDouble(iPackReadCount) / Convert.ToDouble(iDouble) * 100 ;//for % read here;
+                            iReadCount = iFileSize - iPackReadCount;
+                            double dTemp = Convert.ToDouble(iPackReadCount) / Convert.ToDouble(iFileSize) * 100 ;//for % read here;
                             pbCopy.Value = System.Convert.ToInt32(dTemp);
                             System.Windows.Forms.Application.DoEvents();
                         }
